@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public partial class UVScroller_simple : MonoBehaviour
+{
+    public UVScroller_simple() => scrollSpeed = 0.1f;
+    public void Update()
+    {
+        float offset = Time.time * scrollSpeed;
+        // Same diagonal scroll as the bump scroller, applied to the main texture.
+        GetComponent<Renderer>().material.SetTextureOffset ("_MainTex", new Vector2(offset/3, offset/-3));
+    }
+}
