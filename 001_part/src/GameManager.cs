@@ -52,6 +52,7 @@ void Awake () {
 
 void Start () {
     resetMethod();
+    StartCoroutine(bannerCoroutine());
     // On the first run sound defaults to on.
     if (!PlayerPrefs.HasKey("sound"))
     {

@@ -4,6 +4,10 @@ using System;
 [System.Serializable]
 public partial class LansatixScript : MonoBehaviour
 {
+    public float shootAngle;
+    public GameObject cannonball;
+    public Transform myTarget;
+
     /// <summary>
     /// Default launch elevation is 30 degrees; BallisticVel treats the value as degrees.
     /// </summary>

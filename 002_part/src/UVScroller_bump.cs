@@ -3,6 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public partial class UVScroller_bump : MonoBehaviour
 {
+    public float scrollSpeed;
     public UVScroller_bump() => scrollSpeed = 0.1f;
     public void Update()
     {

@@ -3,6 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public partial class UVScroller_clouds : MonoBehaviour
 {
+    public float scrollSpeed;
     public UVScroller_clouds() => scrollSpeed = 0.1f;
     public void Update()
     {

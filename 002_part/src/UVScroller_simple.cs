@@ -3,6 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public partial class UVScroller_simple : MonoBehaviour
 {
+    public float scrollSpeed;
     public UVScroller_simple() => scrollSpeed = 0.1f;
     public void Update()
     {

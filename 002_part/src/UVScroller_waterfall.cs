@@ -3,6 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public partial class UVScroller_waterfall : MonoBehaviour
 {
+    public float scrollSpeed;
     public UVScroller_waterfall() => scrollSpeed = 0.1f;
     public void Update()
     {

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ShotTimeActivator : MonoBehaviour {
+  public static bool readyToShot;
+}
