@@ -10,8 +10,8 @@ public static class Program
 {
     public static GameManager game;
     static CourtHalf[] halves;
-    static string[] shownOn = { "MainMenu", "MenuPenelSet", "cameraMain", "ball", "player", "opponent", "ImpactPoint" };
     static string[] bodies = { "ball", "player", "opponent", "ImpactPoint" };
+    static string[] shownOn = bodies.Concat(new[] { "MainMenu", "MenuPenelSet", "cameraMain" }).ToArray();
     static bool quit;
 
     static void Main()
@@ -87,9 +87,12 @@ public static class Program
         game.ball.AddComponent<Rigidbody>();
         game.ball.AddComponent<Collider>();
         game.cameraMain.AddComponent<CameraMove>();
-        halves = new[] { "player", "opponent" }.Select(side => Make(side + " half").AddComponent<CourtHalf>()).ToArray();
-        halves[0].side = "player";
-        halves[1].side = "opponent";
+        halves = new[] { "player", "opponent" }.Select(side =>
+        {
+            var half = Make(side + " half").AddComponent<CourtHalf>();
+            half.side = side;
+            return half;
+        }).ToArray();
         var launcher = Make("launcher").AddComponent<LansatixScript>();
         launcher.cannonball = Make("cannonball");
         launcher.cannonball.AddComponent<Rigidbody>();
