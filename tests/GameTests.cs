@@ -174,20 +174,23 @@ public class GameTests
         Assert.False(ball.isKinematic);
     }
 
-    [Fact]
-    public void TournamentWinEndsOnlyAtTheWinningScoreAndMovesTheLadderOn()
+    [Theory]
+    [InlineData(0, 1)]
+    [InlineData(8, 0)]
+    public void TournamentWinEndsOnlyAtTheWinningScoreAndMovesTheLadderOn(int match, int next)
     {
+        PlayerPrefs.SetInt("match", match);
         StartMatch("tournament");
-        for (int point = 0; point < 9; point++) Run("land opponent", "wait 2");
+        for (int point = 0; point < 9; point++) Run("land opponent", "wait 3.1");
         Assert.False(dialogs.youWinDialog.activeSelf);
         Run("land opponent");
         Assert.True(dialogs.youWinDialog.activeSelf);
         Assert.False(game.gamePlayUI.activeSelf);
         Assert.True(Placed("CompletedAdsGameObject"));
-        Assert.Equal(1, PlayerPrefs.GetInt("match"));
+        Assert.Equal(next, PlayerPrefs.GetInt("match"));
         Run("click tournamentNext", "wait 2");
         Assert.False(dialogs.youWinDialog.activeSelf);
-        Assert.Equal(game.opponentNames[1], game.opponentName.text);
+        Assert.Equal(game.opponentNames[next], game.opponentName.text);
     }
 
     [Fact]

@@ -205,10 +205,9 @@ public void foulFrom(string him)
                                        
         if(_isATournament)
         {
-            // Moves the tournament ladder on by one. nextCoroutine uses this count to index
-            // opponentNames and opponentTextures, so both arrays need an entry for every value it
-            // can reach.
-            PlayerPrefs.SetInt("match",PlayerPrefs.GetInt("match",0)+1);
+            // Moves the tournament ladder on by one, back to the first opponent after the last.
+            // nextCoroutine uses this count to index opponentNames and opponentTextures.
+            PlayerPrefs.SetInt("match",(PlayerPrefs.GetInt("match",0)+1) % opponentNames.Length);
         }
        
     }
@@ -295,7 +294,7 @@ IEnumerator opponentFoulCoroutine()
     opponent.transform.position = ballPos;
     opponent.GetComponent<Badminton>().myTurn = false;
     player.GetComponent<Badminton>().myTurn = true;
-    if(opponentScore == 9){
+    if(playerScore == 9){
      GamePointTextObject.SetActive(true);
      yield return new WaitForSeconds(2);
      GamePointTextObject.SetActive(false);
