@@ -152,7 +152,7 @@ public void resetMethod()
      player.GetComponent<Badminton>().myTurn = true;
     opponent.GetComponent<Badminton>().myTurn = false;
     playerScore       =  opponentScore =  0;
-    opponentScoreTxt.text = playerScoreTxt.text = 0.ToString();
+    opponentScoreTxt.text = playerScoreTxt.text = "0";
     dialogs.pauseDialog.SetActive(false);
     dialogs.youWinDialog.SetActive(false);
     dialogs.youLoseDialog.SetActive(false);
@@ -162,13 +162,12 @@ public void resetMethod()
     opponent.GetComponent<Badminton>().randomIndex = 5;
     var pos = opponent.GetComponent<Badminton>().forceLookAtDirections[5].position;
     ball.transform.position = pos;
-    var ballPos = pos;
-    ballPos.y = 3.06f;
-    player.transform.position = ballPos;
+    pos.y = 3.06f;
+    player.transform.position = pos;
     player.GetComponent<Badminton>().randomIndex = 8;
-    ballPos = player.GetComponent<Badminton>().forceLookAtDirections[8].position;
-    ballPos.y = 3.06f;
-    opponent.transform.position = ballPos;
+    pos = player.GetComponent<Badminton>().forceLookAtDirections[8].position;
+    pos.y = 3.06f;
+    opponent.transform.position = pos;
     isPaused            = false;
     // Restores time so a reset started from the pause dialog does not leave the game frozen.
     Time.timeScale      = 1;
@@ -249,17 +248,16 @@ IEnumerator playerFoulCoroutine()
         yield return new WaitForSeconds(1);
         // Before repositioning, the camera is pointed at the opponent's direction 5 target.
         CameraMove.cameraMoveScript.target = opponent.GetComponent<Badminton>().forceLookAtDirections[5];
-        // resetting the player of position and the ball of position.
+        // Lays out the ball and both players for the opponent's serve.
         ball.GetComponent<Rigidbody>().isKinematic = true;
         player.GetComponent<Badminton>().randomIndex = 8;
         var pos = player.GetComponent<Badminton>().forceLookAtDirections[8].position;
         ball.transform.position = pos;
-        var ballPos = pos;
-        ballPos.y = 3.06f;
-        opponent.transform.position = ballPos;
-        ballPos =opponent.GetComponent<Badminton>().forceLookAtDirections[5].position;
-        ballPos.y = 3.06f;
-        player.transform.position = ballPos;
+        pos.y = 3.06f;
+        opponent.transform.position = pos;
+        pos =opponent.GetComponent<Badminton>().forceLookAtDirections[5].position;
+        pos.y = 3.06f;
+        player.transform.position = pos;
         player.GetComponent<Badminton>().myTurn = false;
         opponent.GetComponent<Badminton>().myTurn = true;
         // When opponentScore is 9, the game point banner stays up for the 2 second wait, and the
@@ -281,17 +279,16 @@ IEnumerator opponentFoulCoroutine()
 {
      yield return new WaitForSeconds(1);
      
-     // resetting the opponent of position and the ball of position.
+     // Lays out the ball and both players for the player's serve.
     ball.GetComponent<Rigidbody>().isKinematic = true;
      opponent.GetComponent<Badminton>().randomIndex = 5;
     var pos = opponent.GetComponent<Badminton>().forceLookAtDirections[5].position;
     ball.transform.position = pos;
-    var ballPos = pos;
-    ballPos.y = 3.06f;
-    player.transform.position = ballPos;
-    ballPos = player.GetComponent<Badminton>().forceLookAtDirections[8].position;
-    ballPos.y = 3.06f;
-    opponent.transform.position = ballPos;
+    pos.y = 3.06f;
+    player.transform.position = pos;
+    pos = player.GetComponent<Badminton>().forceLookAtDirections[8].position;
+    pos.y = 3.06f;
+    opponent.transform.position = pos;
     opponent.GetComponent<Badminton>().myTurn = false;
     player.GetComponent<Badminton>().myTurn = true;
     if(playerScore == 9){
