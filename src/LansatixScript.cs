@@ -1,17 +1,14 @@
 using UnityEngine;
-using System;
 
-[System.Serializable]
-public partial class LansatixScript : MonoBehaviour
+public class LansatixScript : MonoBehaviour
 {
-    public float shootAngle;
-    public GameObject cannonball;
-    public Transform myTarget;
-
     /// <summary>
     /// Default launch elevation is 30 degrees; BallisticVel treats the value as degrees.
     /// </summary>
-    public LansatixScript() => shootAngle = 30;
+    public float shootAngle = 30;
+    public GameObject cannonball;
+    public Transform myTarget;
+
     public void Start()
     {
     }

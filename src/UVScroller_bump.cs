@@ -1,10 +1,8 @@
 using UnityEngine;
 
-[System.Serializable]
-public partial class UVScroller_bump : MonoBehaviour
+public class UVScroller_bump : MonoBehaviour
 {
-    public float scrollSpeed;
-    public UVScroller_bump() => scrollSpeed = 0.1f;
+    public float scrollSpeed = 0.1f;
     public void Update()
     {
         float offset = Time.time * scrollSpeed;

@@ -1,10 +1,8 @@
 using UnityEngine;
 
-[System.Serializable]
-public partial class UVScroller_clouds : MonoBehaviour
+public class UVScroller_clouds : MonoBehaviour
 {
-    public float scrollSpeed;
-    public UVScroller_clouds() => scrollSpeed = 0.1f;
+    public float scrollSpeed = 0.1f;
     public void Update()
     {
         float offset = Time.time * scrollSpeed;

@@ -1,10 +1,8 @@
 using UnityEngine;
 
-[System.Serializable]
-public partial class UVScroller_water : MonoBehaviour
+public class UVScroller_water : MonoBehaviour
 {
-    public float scrollSpeed;
-    public UVScroller_water() => scrollSpeed = 0.1f;
+    public float scrollSpeed = 0.1f;
     public void Update()
     {
         float offset = Time.time * scrollSpeed;

@@ -1,10 +1,8 @@
 using UnityEngine;
 
-[System.Serializable]
-public partial class UVScroller_waterfall : MonoBehaviour
+public class UVScroller_waterfall : MonoBehaviour
 {
-    public float scrollSpeed;
-    public UVScroller_waterfall() => scrollSpeed = 0.1f;
+    public float scrollSpeed = 0.1f;
     public void Update()
     {
         float offset = Time.time * scrollSpeed;
