@@ -34,7 +34,6 @@ public class GameManager : MonoBehaviour {
   public GameObject ball,ImpactPoint;
   public Transform forceDirection;
   public float force = 50;
-      int foreachLoopIndex;
 public static bool _isATournament=false;
   public GameObject player,opponent;
   public float multiplier;
