@@ -1,4 +1,4 @@
-// The start: does the host's part and no more. Builds the scene the scripts expect, as a fresh game shows
+// Does the host's part and no more. Builds the scene the scripts expect, as a fresh game shows
 // it, runs Awake and Start, then takes one typed command a line from standard input.
 using System;
 using System.Linq;

@@ -1,5 +1,5 @@
-// One test a job of shared/JOBS.md, then the rules they rest on. The engine stand-in keeps static state,
-// so every test lives in this one class, which xunit runs one test at a time.
+// One test for each thing the game does, then the rules those rest on. The engine stand-in keeps
+// static state, so every test lives in this one class, which xunit runs one test at a time.
 using System;
 using System.IO;
 using System.Linq;
